@@ -110,21 +110,19 @@ internal partial class MainClass
 		//ランタイムを作成し、実行する
 		se = new ScriptEngine ();
 
-		ScriptEngine sp = se;
+		se.ApplicationArguments = args;
 
-		sp.ApplicationArguments = args;
-
-		sp.SetDreamer ();
+		se.SetDreamer ();
 
 		//コントロールからプロデュースへの介入処理を作成する
-		sp.SetInvokeControl ();
-		sp.LoadAppResource ("SE-Pon.PApplication");
+		se.SetInvokeControl ();
+		se.LoadAppResource ("SE-Pon.PApplication");
 
 		// ファイルを読み込む
 		ProduireFile pf = ProduireFile.Load (entry, "SE-Pon", "エスイーポン.rdrx");
 		if (pf != null) {
 			// ランタイムを実行する
-			sp.Run (pf, mp);
+			se.Run (pf, mp);
 		}
 	}
 	#endregion

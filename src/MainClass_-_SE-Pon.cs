@@ -75,8 +75,8 @@ internal partial class MainClass
 		RuntimeHelper.InitApp ();
 
 		// MainClassを初期化する
-		MainClass sps = new MainClass ();
-		sps.RunCode (args);
+		MainClass mainClass = new MainClass ();
+		mainClass.RunCode (args);
 	}
 
 	/// <summary>
